@@ -1,0 +1,14 @@
+namespace Survival
+{
+public class Buildings
+{
+    public enum BuildingType
+    {
+        Floor,
+        Wall,
+        Window,
+        Door,
+        Roof
+    }
+}
+}

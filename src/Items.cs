@@ -1,0 +1,11 @@
+namespace Survival
+{
+public class Items
+{
+    public enum ItemType
+    {
+        Dagger,
+        Torch
+    }
+}
+}

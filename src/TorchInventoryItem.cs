@@ -1,0 +1,7 @@
+namespace Survival
+{
+public class TorchInventoryItem : InventoryItem
+{
+    public float torchTimer;
+}
+}
