@@ -388,7 +388,7 @@ public class SavedData
                             float.Parse(bdTransformData[5]));
                         
                         // Add the object
-                        GameObject newObject = (GameObject)GameObject.Instantiate(Resources.Load<GameObject>(buildingPath));
+                        GameObject newObject = GameObject.Instantiate(Resources.Load<GameObject>(buildingPath));
                         newObject.transform.position = bdPos;
                         newObject.transform.eulerAngles = bdRot;
                         tforms.Add(newObject.transform);
@@ -466,7 +466,7 @@ public class SavedData
                         float gardenTimer = float.Parse(gardenTransformData[6]);
 
                         // Add the object
-                        GameObject gardenObject = (GameObject)GameObject.Instantiate(Resources.Load<GameObject>("Buildings/Garden"), gardenPos, Quaternion.Euler(gardenRot));
+                        GameObject gardenObject = GameObject.Instantiate(Resources.Load<GameObject>("Buildings/Garden"), gardenPos, Quaternion.Euler(gardenRot));
                         // The garden component is added here rather than taken from the prefab,
                         // and Reset runs only after Type and timer are set so it works from the
                         // saved values.
