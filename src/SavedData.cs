@@ -421,9 +421,6 @@ public class SavedData
 
                     float bonfireTimer = float.Parse(bonfireTransformData[6]);
                     float bonfireLifeTime = float.Parse(bonfireTransformData[7]);
-                    // This reads field 6, the same as bonfireTimer, and the value is not applied
-                    // to the bonfire.
-                    float bonfireFlameTime = float.Parse(bonfireTransformData[6]);
                     
                     // Add the object
                     GameObject newTempBonfire = GameObject.Instantiate(Resources.Load<GameObject>(buildingPath));
