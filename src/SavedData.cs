@@ -152,7 +152,7 @@ public class SavedData
         // Only one Garden element exists, with type "1"; every saved garden goes into it whatever
         // its enum value.
         XmlElement PumpkinGarden = doc.CreateElement("Garden");
-        PumpkinGarden.SetAttribute("type", "1");
+        PumpkinGarden.SetAttribute("type", ((int)Garden.PlantType.Pumpkin).ToString());
         Gardens.AppendChild(PumpkinGarden);
 
         string gardensData = string.Empty;
