@@ -236,16 +236,16 @@ public class SavedData
             return;
         }
 
-        string loadedStoryData = PlayerPrefs.GetString("Save" + saveNum, string.Empty);
+        string loadedSaveData = PlayerPrefs.GetString("Save" + saveNum, string.Empty);
 
         // A missing or empty slot starts a fresh game.
-        if (loadedStoryData != string.Empty)
+        if (loadedSaveData != string.Empty)
         {
             char[] separator = new char[] {';'};
             XmlDocument doc = new XmlDocument();
             // No resolver is set, so external references in the stored text are not fetched.
             doc.XmlResolver = null;
-            doc.LoadXml(loadedStoryData);
+            doc.LoadXml(loadedSaveData);
 
             // Position, Rotation, Health, Satiety and Oxygen must exist; a save without one of
             // them stops the load with a null reference before any inventory or building is
